@@ -1,0 +1,141 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using NGHelp;
+
+namespace NGSMSView
+{
+    /// <summary>
+    /// Interaction logic for SMSPluginItem.xaml
+    /// </summary>
+    public partial class SMSPluginItem : UserControl
+    {
+        private bool is_already_selected = false;
+        private SMSPanel sms_panel_ui = null;
+        NGSolutionGlobals.ScannerPlugIn scanner_plugin = null;
+
+        #region PluginSelectedEventRegion
+
+        public delegate void PluginSelectedDelegate(NGSolutionGlobals.ScannerPlugIn SelectedItem);
+
+        /// <summary>
+        /// Stays null until a handler is added through PluginSelected; callers must check before
+        /// raising it.
+        /// </summary>
+        private PluginSelectedDelegate PluginSelectedEvent;
+
+        public event PluginSelectedDelegate PluginSelected
+        {
+            add { PluginSelectedEvent += value; }
+            remove { PluginSelectedEvent -= value; }
+        }
+
+        #endregion PluginSelectedEventRegion
+
+        private NGSolutionGlobals.ScannerPlugIn _CurrentPlugin;
+        private string modelList = "";
+
+        public SMSPluginItem()
+        {
+            InitializeComponent();
+        }
+
+        public SMSPluginItem(NGSolutionGlobals.ScannerPlugIn Plugin, bool IsAlreadySelected, SMSPanel sms_panel_ui_obj)
+        {
+            InitializeComponent();
+            is_already_selected = IsAlreadySelected;
+            sms_panel_ui = sms_panel_ui_obj;
+            scanner_plugin = Plugin;
+
+            // The model tooltip is only built for an available plugin; otherwise modelList stays
+            // empty.
+            if (!ReferenceEquals(Plugin, null) && Plugin.IsAvailable == true)
+            {
+                modelList = "Supported Models: ";
+                foreach (string model in Plugin.Models)
+                {
+                    modelList = modelList + System.Environment.NewLine + "    " +model;
+                }
+            }
+            _CurrentPlugin = Plugin;
+            if (_CurrentPlugin != null)
+            {
+                BuildPluginItem();
+            }
+            // Subscribes to the panel event, which keeps a reference from the panel to this item
+            // for as long as the panel lives.
+            sms_panel_ui_obj.SelectedPluginsChanged += new SMSPanel.SelectedPluginsChangedDelegate(sms_panel_ui_obj_SelectedPluginsChanged);
+        }
+
+        void sms_panel_ui_obj_SelectedPluginsChanged(SMSPanel.PluginActions Action, NGSolutionGlobals.ScannerPlugInVersion changed_plugin)
+        {
+        }
+
+        private void BuildPluginItem()
+        {
+            tbkHeader.Text = _CurrentPlugin.FullName;
+            btnSelecScannerPlugin.ToolTip = modelList;
+            
+            imgPicture.Source = _CurrentPlugin.Picture;
+            tbkDisabledText.Visibility = Visibility.Collapsed;
+        }
+
+        void tempVersion_PluginSelected(NGSolutionGlobals.ScannerPlugInVersion SelectedItem)
+        {
+            // Raised without a null check, so it throws when no PluginSelected handler is
+            // attached.
+            PluginSelectedEvent(CurrentPlugin);
+        }
+
+        public NGSolutionGlobals.ScannerPlugIn CurrentPlugin
+        {
+            get { return _CurrentPlugin; }
+            // Setting the property rebuilds modelList but does not refresh the header, picture or
+            // tooltip already shown.
+            set
+            {
+                _CurrentPlugin = value;
+                if (!ReferenceEquals(value, null) && value.IsAvailable == true)
+                {
+                    modelList = "Supported Models: ";
+                    foreach (string  model in value.Models)
+                    {
+                        modelList = modelList + System.Environment.NewLine + "    " + model;
+                    }
+                }
+            }
+        }
+
+        bool _IsFirmwareListExanded = false;
+
+        private void btnSelecScannerPlugin_Click(object sender, RoutedEventArgs e)
+        {
+            // A plugin already used by a rule is not offered again; instead a dialog is shown once
+            // for each matching rule.
+            if (is_already_selected)
+            {
+                foreach (NGSolutionGlobals.SMSRule rule in sms_panel_ui.Sms_Package.Rules)
+                {
+                    // Plugins are matched by the PluginName of the latest version, not by
+                    // reference.
+                    if (!ReferenceEquals(rule.Plugin, null) && rule.Plugin.PluginName.Equals(scanner_plugin.LatestPlugIn.PluginName))
+                    {
+                        NGDialogs.MessageDialog NewTest = new NGDialogs.MessageDialog();
+                        NewTest.SetMessageDialogType(NGSolutionGlobals.GlobalEnumerations.MessageDialogType.SMS_SelectPlugin, null);
+                        NewTest.Owner = NGApplicationManager.ApplicationManager.GetManager().MainWindowObject as Window;
+                        NewTest.ShowDialog();
+                    }
+                }
+            }
+            else
+            {
+                if (PluginSelectedEvent != null)
+                {
+                    // Passes the whole plugin, not a particular version.
+                    PluginSelectedEvent(CurrentPlugin);
+                }
+                
+            }
+        } //btnSelecScannerPlugin_Click
+    } //SMSPluginItem
+}
