@@ -23,8 +23,8 @@ namespace NGSMSView
             this.InitializeComponent();
         }
         /// <summary>
-        /// Binds the load view to the package's all-device rule; event handlers are wired only by
-        /// Setup, which the constructor does not call.
+        /// Binds the load view to the package's all-device rule and wires the handlers that copy
+        /// each edit to every rule.
         /// </summary>
         public EventTriggereingAllContainer(SMSPackage sms_package)
             : this()
@@ -33,7 +33,7 @@ namespace NGSMSView
             GlobalData obj = sms_package.GlobalData;
             sms_all_rule = sms_package.AllDeviceRule;
             this.eventTriggeringLoad.DataContext = sms_package.AllDeviceRule;
-            
+            Setup();
         }
 
         /// <summary>

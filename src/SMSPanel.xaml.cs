@@ -118,6 +118,7 @@ namespace NGSMSView
             this.activation_trigger_ui = new SMSActivationTriggerView(sms_package);
             this.log_file = new SMSLogView(sms_package);
             this.add_device_group_ui = new SMSAddNewDeviceGroupView(this, sms_master_view);
+            this.add_device_group_ui.EnableAddDevice(sms_package.Rules.Count < sms_package.MaxRuleCount);
             
             //Add the Names and Notes UI
             this.sms_master_view.ucSMSMasterView.gdParameterEditHolder.Children.Add(this.names_notes_ui);
@@ -561,7 +562,7 @@ namespace NGSMSView
                     break;
                 case (int)Positions.DEVICES:
                     current_position = SMSPanel.Positions.DEVICES;
-                    BackNext(false);//Will display the next category or first device or first name and notes
+                    BackNext(true);//Will display the selected device's first page
                     break;
                 case (int)Positions.ADD_DEVICE_GROUP:
                     // This case reaches gdParameterEditHolder directly on sms_master_view. Every
@@ -661,17 +662,17 @@ namespace NGSMSView
                     case Positions.DEVICES:
                         if (pnlRuleContainer.Children.Count > 0)
                         {
-                            // Being at SMS_PANEL means this group is on its first page. Back then
-                            // goes to the previous group, or to Names and Notes from the first
-                            // one.
-                            if (selected_rulePanel.CurrentPosition == RulePanel.Positions.SMS_PANEL)
+                            // Being at SMS_PANEL or on the model page means this group is on its
+                            // first page. Back then goes to the previous group's firmware page, or
+                            // to Names and Notes from the first one.
+                            if (selected_rulePanel.CurrentPosition == RulePanel.Positions.SMS_PANEL || selected_rulePanel.CurrentPosition == RulePanel.Positions.SCANNER_MODEL)
                             {
                                 int panel_position = pnlRuleContainer.Children.IndexOf(selected_rulePanel);
 
                                 if (panel_position > 0)//There is another device to edit
                                 {
                                     selected_rulePanel = pnlRuleContainer.Children[panel_position - 1] as RulePanel;
-                                    selected_rulePanel.CurrentPosition = RulePanel.Positions.SMS_PANEL;//Used to display the firmware select panel
+                                    selected_rulePanel.CurrentPosition = RulePanel.Positions.NEXT_DEVICE;//Used to display the firmware select panel
                                     selected_rulePanel.BackNext(backNext);//Will display the next category or first device or first name and notes
                                 }
                                 else//Was at the first device 
@@ -711,7 +712,13 @@ namespace NGSMSView
                         break;
 
                     case Positions.ADD_DEVICE_GROUP:
-                        ShowUI((int)Positions.DEVICES);
+                        // Back enters the device pages at the last group's firmware page.
+                        if (pnlRuleContainer.Children.Count > 0)
+                        {
+                            selected_rulePanel = pnlRuleContainer.Children[pnlRuleContainer.Children.Count - 1] as RulePanel;
+                            selected_rulePanel.CurrentPosition = RulePanel.Positions.NEXT_DEVICE;
+                            selected_rulePanel.BackNext(backNext);
+                        }
                         if (pnlRuleContainer.Children.Count > 0)
                             selected_rulePanel = pnlRuleContainer.Children[pnlRuleContainer.Children.Count - 1] as RulePanel;
                         break;

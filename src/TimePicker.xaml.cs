@@ -18,6 +18,12 @@ namespace NGSMSView
         public TimePicker()
         {
             InitializeComponent();
+            for (int i = 0; i < 60; i++)
+            {
+                if (i < 24)
+                    cmbHours.Items.Add(i);
+                cmbMinutes.Items.Add(i);
+            }
         }
 
         public void RegisterFirEvents()

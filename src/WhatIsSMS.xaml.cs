@@ -16,7 +16,7 @@ namespace NGSMSView
         }
 
         /// <summary>
-        /// Shows the feature matrix help; nothing in the shown markup wires this handler.
+        /// Shows the feature matrix help.
         /// </summary>
         private void btnOverviewHelp_Click(Object sender, RoutedEventArgs e)
         {

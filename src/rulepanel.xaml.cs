@@ -453,6 +453,10 @@ namespace NGSMSView
                         break;
                     case Positions.SCANNER_MODEL:
                         break;
+                    case Positions.NEXT_DEVICE:
+                        // Entered from the next group or from Add Device Group: the last page.
+                        ShowUI(5);
+                        break;
                     default:
                         ShowUI(2);
                         break;

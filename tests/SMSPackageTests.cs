@@ -89,6 +89,8 @@ public class SMSPackageTests
         rule.ManagementProtocol = rule.Plugin.Protocols[0];
         rule.Plugin = Version("HAB00-001-R02", true);
         Assert.Equal("snapi", rule.ManagementProtocol.Value);
+        rule.ManagementProtocol = null;
+        Assert.Equal("snapi", rule.ManagementProtocol.Value);
     }
 
     [Fact]

@@ -56,21 +56,9 @@ namespace NGApplicationManager
                 new XDocument(root).Save(file);
                 return GlobalEnumerations.IOReturnCodes.SUCCESS;
             }
-            catch (UnauthorizedAccessException)
+            catch (Exception e)
             {
-                return GlobalEnumerations.IOReturnCodes.ACCESS_DENIED;
-            }
-            catch (DirectoryNotFoundException)
-            {
-                return GlobalEnumerations.IOReturnCodes.NOT_FOUND;
-            }
-            catch (IOException)
-            {
-                return GlobalEnumerations.IOReturnCodes.WRITE_FAILED;
-            }
-            catch (Exception)
-            {
-                return GlobalEnumerations.IOReturnCodes.UNKNOWN;
+                return IOCode(e);
             }
         }
 
@@ -124,22 +112,21 @@ namespace NGApplicationManager
                 package = read;
                 return GlobalEnumerations.IOReturnCodes.SUCCESS;
             }
-            catch (UnauthorizedAccessException)
+            catch (Exception e)
             {
+                return IOCode(e);
+            }
+        }
+
+        private static GlobalEnumerations.IOReturnCodes IOCode(Exception e)
+        {
+            if (e is UnauthorizedAccessException)
                 return GlobalEnumerations.IOReturnCodes.ACCESS_DENIED;
-            }
-            catch (FileNotFoundException)
-            {
+            if (e is FileNotFoundException || e is DirectoryNotFoundException)
                 return GlobalEnumerations.IOReturnCodes.NOT_FOUND;
-            }
-            catch (DirectoryNotFoundException)
-            {
-                return GlobalEnumerations.IOReturnCodes.NOT_FOUND;
-            }
-            catch (Exception)
-            {
-                return GlobalEnumerations.IOReturnCodes.UNKNOWN;
-            }
+            if (e is IOException)
+                return GlobalEnumerations.IOReturnCodes.WRITE_FAILED;
+            return GlobalEnumerations.IOReturnCodes.UNKNOWN;
         }
 
         /// <summary>

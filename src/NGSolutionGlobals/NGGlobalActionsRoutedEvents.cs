@@ -28,7 +28,7 @@ namespace NGSolutionGlobals
         {
             Typeface typeface = new Typeface(fontFamily, textBlock.FontStyle, textBlock.FontWeight, textBlock.FontStretch);
             FormattedText text = new FormattedText(textBlock.Text, CultureInfo.CurrentCulture, textBlock.FlowDirection,
-                typeface, textBlock.FontSize, textBlock.Foreground);
+                typeface, textBlock.FontSize, textBlock.Foreground, VisualTreeHelper.GetDpi(textBlock).PixelsPerDip);
             textBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
             return textBlock.ActualWidth > 0 && text.Width > textBlock.ActualWidth;
         }

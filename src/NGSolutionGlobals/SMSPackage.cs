@@ -115,16 +115,16 @@ namespace NGSolutionGlobals
         public ParameterValue LogMethod
         {
             get { return log_method; }
-            set { Set(ref log_method, value); }
+            set { if (value != null) Set(ref log_method, value); }
         }
 
         public List<ParameterValue> ExecutionModes { get; private set; }
 
-        /// <summary>"service" or "application".</summary>
+        /// <summary>"service" or "application". A combo box's null while its list is swapped keeps the choice.</summary>
         public ParameterValue ExecutionMode
         {
             get { return execution_mode; }
-            set { Set(ref execution_mode, value); }
+            set { if (value != null) Set(ref execution_mode, value); }
         }
 
         /// <summary>True when every device group is VALID.</summary>

@@ -96,10 +96,13 @@ namespace NGSolutionGlobals
             Plugin = null;
         }
 
+        /// <summary>
+        /// A combo box writes null while its list is swapped; that keeps the choice.
+        /// </summary>
         public ParameterValue ManagementProtocol
         {
             get { return management_protocol; }
-            set { Set(ref management_protocol, value ?? NoProtocol); }
+            set { if (value != null) Set(ref management_protocol, value); }
         }
 
         public bool EnableConfigureScanner
@@ -171,7 +174,7 @@ namespace NGSolutionGlobals
         public ParameterValue RecurrentPattern
         {
             get { return recurrent_pattern; }
-            set { Set(ref recurrent_pattern, value); }
+            set { if (value != null) Set(ref recurrent_pattern, value); }
         }
 
         /// <summary>
