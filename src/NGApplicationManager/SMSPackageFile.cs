@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -89,10 +90,10 @@ namespace NGApplicationManager
                     if (!read.AddNewRule(out rule))
                         break;
                     if ((string)g.Attribute("plugin") != "")
+                    {
                         rule.Plugin = FindPluginVersion((string)g.Attribute("plugin"), (string)g.Attribute("firmware"));
-                    if (rule.Plugin != null)
-                        rule.ManagementProtocol = rule.Plugin.Protocols.FirstOrDefault(p => p.Value == (string)g.Attribute("protocol"))
-                            ?? rule.ManagementProtocol;
+                        rule.ManagementProtocol = rule.Plugin.Protocols.FirstOrDefault(p => p.Value == (string)g.Attribute("protocol"));
+                    }
                     rule.EnableConfigureScanner = (bool)g.Attribute("configure");
                     rule.ConfigFileSource = (string)g.Attribute("configfile");
                     rule.EnableFirmwareDownload = (bool)g.Attribute("firmwaredownload");
@@ -135,7 +136,7 @@ namespace NGApplicationManager
         public Scanner GetSMSScannerDOM(SMSPackage package)
         {
             Scanner report = new Scanner { Name = package.Name };
-            Action<string, string> line = (k, v) => report.Settings.Add(new System.Collections.Generic.KeyValuePair<string, string>(k, v));
+            Action<string, string> line = (k, v) => report.Settings.Add(new KeyValuePair<string, string>(k, v));
             line("SMS package name", package.Name);
             line("Notes", package.Notes);
             line("Version", package.Version);

@@ -42,7 +42,7 @@ namespace NGSolutionGlobals
             log_method = LogMethods[0];
             execution_mode = ExecutionModes[0];
             AllDeviceRule = new SMSRule(0, GlobalData);
-            AllDeviceRule.PropertyChanged += AllDeviceRule_PropertyChanged;
+            AllDeviceRule.PropertyChanged += (s, e) => CopyGlobalTriggers();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -84,9 +84,7 @@ namespace NGSolutionGlobals
             set
             {
                 is_global_triggers_selected = value;
-                if (value)
-                    foreach (SMSRule rule in Rules)
-                        rule.CopyTriggers(AllDeviceRule);
+                CopyGlobalTriggers();
             }
         }
 
@@ -175,7 +173,7 @@ namespace NGSolutionGlobals
                 Rules[i].DeviceName = "Device Group " + (i + 1);
         }
 
-        private void AllDeviceRule_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void CopyGlobalTriggers()
         {
             if (is_global_triggers_selected)
                 foreach (SMSRule rule in Rules)

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace NGSolutionGlobals
@@ -60,12 +61,8 @@ namespace NGSolutionGlobals
             set
             {
                 plugin = value;
-                if (plugin == null)
-                    ManagementProtocol = NoProtocol;
-                else if (!plugin.Protocols.Exists(p => p.Value == management_protocol.Value))
-                    ManagementProtocol = plugin.Protocols.Count > 0 ? plugin.Protocols[0] : NoProtocol;
-                else
-                    ManagementProtocol = plugin.Protocols.Find(p => p.Value == management_protocol.Value);
+                ManagementProtocol = plugin == null ? NoProtocol
+                    : plugin.Protocols.Find(p => p.Value == management_protocol.Value) ?? plugin.Protocols.FirstOrDefault() ?? NoProtocol;
                 OnPropertyChanged();
                 OnPropertyChanged("PluginName");
                 OnPropertyChanged("PluginFullname");
