@@ -127,6 +127,12 @@ namespace NGSMSView
         {
             if (status)
             {
+                // Start-of-SMS stays checked and cannot be clicked off, yet still looks enabled,
+                // since IsHitTestVisible only blocks the mouse. It is checked first, so clearing
+                // the others never leaves no trigger checked.
+                etac.eventTriggeringLoad.chkStartSMS.IsChecked = true;
+                etac.eventTriggeringLoad.chkStartSMS.IsHitTestVisible = false;
+
                 // Triggers that only make sense for a running service are cleared and disabled,
                 // not just disabled, so no stale selection stays in the package.
                 etac.eventTriggeringLoad.chkDateAndTime.IsChecked = false;
@@ -141,10 +147,6 @@ namespace NGSMSView
                 etac.eventTriggeringLoad.chkRunImmediately.IsEnabled = false;
                 etac.eventTriggeringLoad.chkRunImmediately.ToolTip = "To enable this trigger option, change “SMS Operation Mode” to “Run as service";
 
-                // Start-of-SMS stays checked and cannot be clicked off, yet still looks enabled,
-                // since IsHitTestVisible only blocks the mouse.
-                etac.eventTriggeringLoad.chkStartSMS.IsChecked = true;
-                etac.eventTriggeringLoad.chkStartSMS.IsHitTestVisible = false;
                 // Switches to the global panel before disabling the per-group option so it cannot
                 // stay selected.
                 radioAllDevice.IsChecked = true;

@@ -49,11 +49,11 @@ namespace NGSMSView
         public void SetupLogging()
         {
             // The provider is declared with IsInitialLoadEnabled="False" so nothing loads before a
-            // package exists; here the package becomes its instance and the load is triggered by
-            // hand.
+            // package exists; here the package becomes its instance and Refresh loads it, since
+            // InitialLoad does nothing while initial load is disabled.
             loggingDataProvide = (this.FindResource("loggingData") as System.Windows.Data.ObjectDataProvider);
             loggingDataProvide.ObjectInstance = sms_package_obj;
-            loggingDataProvide.InitialLoad();
+            loggingDataProvide.Refresh();
             
             
             // Setting IsChecked fires rdoButton_Checked, so choosing "all devices" here also sets

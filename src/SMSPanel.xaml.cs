@@ -761,12 +761,12 @@ namespace NGSMSView
                 }
             }
 
+            selected_rulePanel = ruledata.RuleObject() as RulePanel;
+            current_position = SMSPanel.Positions.DEVICES;
             if (RuleItemClick != null)
             {
                 RuleItemClick(sender, new RuleDataArgs((ruledata.RuleObject() as RulePanel).RuleIndex, ruledata.LinkID()));
             }
-            selected_rulePanel = ruledata.RuleObject() as RulePanel;
-            current_position = SMSPanel.Positions.DEVICES;
         }
         /// <summary>
         /// Click on names and notes

@@ -67,8 +67,14 @@ namespace NGSMSView
             sms_panel_ui_obj.SelectedPluginsChanged += new SMSPanel.SelectedPluginsChangedDelegate(sms_panel_ui_obj_SelectedPluginsChanged);
         }
 
+        /// <summary>
+        /// Keeps the item's flag current: a group that takes this plugin makes it already
+        /// selected, and one that drops it frees it. A group without a plugin changes nothing.
+        /// </summary>
         void sms_panel_ui_obj_SelectedPluginsChanged(SMSPanel.PluginActions Action, NGSolutionGlobals.ScannerPlugInVersion changed_plugin)
         {
+            if (!ReferenceEquals(changed_plugin, null) && changed_plugin.PluginName.Equals(scanner_plugin.LatestPlugIn.PluginName))
+                is_already_selected = Action == SMSPanel.PluginActions.ADD;
         }
 
         private void BuildPluginItem()

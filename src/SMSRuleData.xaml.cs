@@ -29,6 +29,9 @@ namespace NGSMSView
         public SMSRuleData()
         {
             InitializeComponent();
+            // Opened here rather than in the markup: its Expanded handler closes the other three
+            // expanders, which do not exist yet while InitializeComponent runs.
+            expSMSOverview.IsExpanded = true;
         }
 
         /// <summary>

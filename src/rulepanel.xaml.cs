@@ -366,9 +366,10 @@ namespace NGSMSView
                     break;
                 case 5:
                     // The position is set before the plug-in check, so the firmware step counts as
-                    // reached even when only the error page is shown.
+                    // reached even when only the error page is shown. A plug-in the catalogue no
+                    // longer holds has no version list, and goes the same way.
                     current_position = Positions.FIRMWARE;
-                    if (rule_data.Plugin == null)
+                    if (rule_data.Plugin == null || scanner_model_ui.SelectedScannerPlugin == null)
                     {
                         sms_master_view.ucSMSMasterView.gdParameterEditHolder.Children.Add(sms_no_plugin_error_ui);
                         return;

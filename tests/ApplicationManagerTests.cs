@@ -39,7 +39,7 @@ public class ApplicationManagerTests : IDisposable
         var families = manager.GetOfflineSMSScannerList();
         Assert.Equal(new[] { "Handheld Imagers", "Presentation Scanners" }, families.Keys);
         ScannerPlugIn plugin = families["Handheld Imagers"].ScannerPlugInList[0];
-        Assert.Equal(2, plugin.ScannerPlugInVersionList.Count);
+        Assert.Equal(new[] { "HAB00-001-R02", "HAB00-001-R01" }, plugin.ScannerPlugInVersionList.Keys);
         Assert.Equal("HAB00-001-R02", plugin.LatestPlugIn.Firmware);
         Assert.True(plugin.LatestPlugIn.IsLatest);
         Assert.False(plugin.ScannerPlugInVersionList["HAB00-001-R01"].IsLatest);
@@ -157,6 +157,31 @@ public class ApplicationManagerTests : IDisposable
         Assert.Equal(GlobalEnumerations.ConfigurationCompatibilities.INCOMPATIBLE, manager.PluginScannerCompatibility(group_plugin, manager.GetScanner(foreign, false)));
         Assert.Null(manager.GetScanner(other, false));
         Assert.ThrowsAny<Exception>(() => manager.GetScanner(other, true));
+    }
+
+    [Fact]
+    public void EmailWritesUnsentMessageWithPackageAttached()
+    {
+        string mail_folder = Path.Combine(Path.GetTempPath(), "SMSPackageMail");
+        Directory.CreateDirectory(mail_folder);
+        string[] before = Directory.GetDirectories(mail_folder);
+        SMSPackage package = manager.GetSMSPackage();
+        package.Name = "Lab";
+        package.Notes = "Three groups";
+        SMSRule rule;
+        package.AddNewRule(out rule);
+        package.AddNewRule(out rule);
+
+        // The last step opens the message in the mail program, which this machine may lack.
+        manager.EmailSMSPackage(package);
+
+        string sent = Directory.GetDirectories(mail_folder).Except(before).Single();
+        string mail = File.ReadAllText(Directory.GetFiles(sent, "*.eml").Single());
+        Assert.Contains("To: sms-recipient@localhost", mail);
+        Assert.Contains("Subject: SMS Package Lab", mail);
+        Assert.Contains("X-Unsent: 1", mail);
+        Assert.Contains("SMS Package_Lab.smspkg", mail);
+        Directory.Delete(sent, true);
     }
 
     [Fact]

@@ -118,5 +118,8 @@ public class SMSPackageTests
         SMSRule third;
         package.AddNewRule(out third);
         Assert.True(package.IsGlobalTriggers());
+
+        package.AllDeviceRule.EventOnPackageDownload = true;
+        Assert.True(package.GlobalData.EventOnPackageDownload);
     }
 }

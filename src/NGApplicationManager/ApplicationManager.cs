@@ -109,7 +109,9 @@ namespace NGApplicationManager
                 foreach (XElement p in f.Elements("plugin"))
                 {
                     ScannerPlugIn plugin = new ScannerPlugIn { FullName = (string)p.Attribute("fullname"), PicturePath = (string)p.Attribute("picture") };
-                    foreach (XElement v in p.Elements("version"))
+                    // The catalogue lists versions oldest first; the firmware page expects the
+                    // latest first.
+                    foreach (XElement v in p.Elements("version").Reverse())
                     {
                         ScannerPlugInVersion version = new ScannerPlugInVersion
                         {
@@ -124,7 +126,8 @@ namespace NGApplicationManager
                         if (v.Attribute("firmwarefile") != null)
                             version.FilePaths[GlobalEnumerations.ScannerPluginFileTypes.FIRMWARE] = (string)v.Attribute("firmwarefile");
                         plugin.ScannerPlugInVersionList[version.Firmware] = version;
-                        plugin.LatestPlugIn = version;
+                        if (plugin.LatestPlugIn == null)
+                            plugin.LatestPlugIn = version;
                     }
                     plugin.LatestPlugIn.IsLatest = true;
                     family.ScannerPlugInList.Add(plugin);

@@ -174,6 +174,7 @@ namespace NGApplicationManager
                 using (SmtpClient client = new SmtpClient())
                 {
                     message.From = new MailAddress(Resources.GetSettingNode("/appconfig/settings/email/from"));
+                    message.To.Add(new MailAddress(Resources.GetSettingNode("/appconfig/settings/email/to")));
                     message.Subject = "SMS Package " + package.Name;
                     message.Body = package.Notes;
                     message.Headers.Add("X-Unsent", "1");

@@ -22,7 +22,8 @@ namespace NGSolutionGlobals
         public List<ParameterValue> RecurrentIntervals { get; private set; }
 
         /// <summary>
-        /// The download trigger a device group takes when its own trigger settings are shown.
+        /// The package-wide download trigger, the all-device-groups Run immediately: a device
+        /// group takes it when its own trigger settings are shown.
         /// </summary>
         public bool EventOnPackageDownload { get; set; }
 

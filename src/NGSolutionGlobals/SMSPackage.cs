@@ -42,7 +42,11 @@ namespace NGSolutionGlobals
             log_method = LogMethods[0];
             execution_mode = ExecutionModes[0];
             AllDeviceRule = new SMSRule(0, GlobalData);
-            AllDeviceRule.PropertyChanged += (s, e) => CopyGlobalTriggers();
+            AllDeviceRule.PropertyChanged += (s, e) =>
+            {
+                GlobalData.EventOnPackageDownload = AllDeviceRule.EventOnPackageDownload;
+                CopyGlobalTriggers();
+            };
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
