@@ -65,9 +65,9 @@ namespace NGSMSView
 
           foreach (KeyValuePair<string, ScannerPlugInVersion> kvPair in current_plugin_obj.ScannerPlugInVersionList)
                 {
-                    // Only versions that include a FIRMWARE file are listed; a null value passes
-                    // this test but then throws on FullName below.
-                    if (kvPair.Value== null || kvPair.Value.FilePaths.ContainsKey(GlobalEnumerations.ScannerPluginFileTypes.FIRMWARE))
+                    // Only versions that include a FIRMWARE file are listed; a null value is
+                    // skipped.
+                    if (kvPair.Value!= null && kvPair.Value.FilePaths.ContainsKey(GlobalEnumerations.ScannerPluginFileTypes.FIRMWARE))
                     {   //Dont dont display region plug-in for selection only firmare plugins  
                         RadioButton rd = new RadioButton();
                         rd.Margin = new Thickness(0, 5, 0, 5);
@@ -78,7 +78,8 @@ namespace NGSMSView
                         rd.VerticalAlignment = VerticalAlignment.Center;
                         rd.GroupName = "firmwareGroup" + hasid;
                        
-                        // The latest version gets a caption beside it and is checked by default.
+                        // The latest version gets a caption beside it and is checked by default,
+                        // unless the rule holds a saved choice from this list.
                         if (kvPair.Value == current_plugin_obj.LatestPlugIn){
 
                             WrapPanel wPanel = new WrapPanel();
@@ -100,15 +101,15 @@ namespace NGSMSView
                             stkpnlPluginList.Children.Add(wPanel);
                             // Checked before the handler is attached, so this default does not
                             // write to the rule.
-                            rd.IsChecked = true;
+                            rd.IsChecked = !sms_rule_obj.EnableFirmwareDownload || !current_plugin_obj.ScannerPlugInVersionList.ContainsValue(sms_rule_obj.Plugin);
                         }
                         else
                         {
                             stkpnlPluginList.Children.Add(rd);
                         }
 
-                        // A previously saved choice overrides the default; checking it unchecks
-                        // the latest one through the shared group.
+                        // A previously saved choice overrides the default, wherever it stands in
+                        // the list.
                         if (sms_rule_obj.EnableFirmwareDownload && sms_rule_obj.Plugin == kvPair.Value)
                         {
                             rd.IsChecked = true;

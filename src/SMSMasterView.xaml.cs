@@ -190,7 +190,7 @@ namespace NGSMSView
 
             Scanner scanner_dom = ApplicationManager.GetManager().GetSMSScannerDOM(this.sms_package);
 
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
 
             ConfigPopupDialog configdialog = new ConfigPopupDialog();
 
@@ -214,7 +214,7 @@ namespace NGSMSView
             }
             // Reset after any failure dialog closes, so the wait cursor stays through that dialog
             // as well.
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace NGSMSView
             {
                 Mouse.OverrideCursor = Cursors.Wait;
                 this.sms_panel.AddNewRule(new_rule);
-                Mouse.OverrideCursor = Cursors.Arrow;
+                Mouse.OverrideCursor = null;
             }
             else
             {
@@ -323,7 +323,7 @@ namespace NGSMSView
 
             Mouse.OverrideCursor = Cursors.Wait;
             string selectedFileName = NGCommonDialogs.SaveSMSPackage(file_path, file_name, ".smspkg", ApplicationManager.GetManager().Resources.GetSettingNode(@"/appconfig/settings/file/smspackage/filter"));
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
            
             if (string.IsNullOrEmpty(selectedFileName))
                 return false;

@@ -280,12 +280,11 @@ namespace NGSMSView
                 BackNext(true);
             }
 
-            // The index passed here is read before UpdateCategoryNumbers runs. A panel newly added
-            // at the end can carry a stale RuleIndex at this point.
+            // Renumbered first, so listeners get the new panel's own RuleIndex.
+            UpdateCategoryNumbers();
             if (RuleItemClick != null)
                 RuleItemClick(null, new RuleDataArgs(rule_panel.RuleIndex, 0));
 
-            UpdateCategoryNumbers();
             // The new panel is returned so the caller can keep working with it.
             ask_to_add_new_device_group = true;
             return rule_panel;
@@ -469,6 +468,7 @@ namespace NGSMSView
             lblLog.FontWeight = FontWeights.Normal;
             lblNameNotes.FontWeight = FontWeights.Normal;
             lblDevices.FontWeight = FontWeights.Normal;
+            lblAddDeviceGroup.FontWeight = FontWeights.Normal;
 
 
             btnNameNotes.IsEnabled = true;

@@ -96,8 +96,8 @@ namespace NGSMSView
         public NGSolutionGlobals.ScannerPlugIn CurrentPlugin
         {
             get { return _CurrentPlugin; }
-            // Setting the property rebuilds modelList but does not refresh the header, picture or
-            // tooltip already shown.
+            // Setting the property rebuilds modelList and refreshes the header, picture and
+            // tooltip shown.
             set
             {
                 _CurrentPlugin = value;
@@ -109,6 +109,8 @@ namespace NGSMSView
                         modelList = modelList + System.Environment.NewLine + "    " + model;
                     }
                 }
+                if (!ReferenceEquals(value, null))
+                    BuildPluginItem();
             }
         }
 

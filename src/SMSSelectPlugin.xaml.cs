@@ -75,12 +75,14 @@ namespace NGSMSView
         #endregion Public Properties
         #region Constructor
         /// <summary>
-        /// GenerateEventHandlers reads ucSelectPluginContent, which only the other constructor
-        /// creates, so this constructor reaches that call with the field still null.
+        /// Creates the content control before GenerateEventHandlers wires its events, as the
+        /// other constructor does.
         /// </summary>
         public SMSSelectPlugin()
         {
             InitializeComponent();
+            ucSelectPluginContent = new SMSPluginSelectContent();
+            grdSMSPluginSelectContent.Children.Add(ucSelectPluginContent);
             GenerateEventHandlers();
             Loaded += new RoutedEventHandler(SelectPlugin_Loaded);
             CreateHelpBinder();

@@ -32,8 +32,8 @@ namespace NGSMSView
                 
         private void cmbMinutes_SelectionChanged ( object sender, SelectionChangedEventArgs e )
         {
-            // Reads the combo text, which must parse as an integer or Convert throws.
-            int selectedValue = Convert.ToInt32(cmbMinutes.Text);
+            // Reads the selected item: the combo text still holds the previous value here.
+            int selectedValue = Convert.ToInt32(cmbMinutes.SelectedItem);
 
             if ( TimeChanged != null )
             {
@@ -42,16 +42,13 @@ namespace NGSMSView
             }          
         }
 
-        /// <summary>
-        /// The chosen hour is passed as minutes too, so an hour of 2 is sent as a 2-minute span.
-        /// </summary>
         private void cmbHours_SelectionChanged ( object sender, SelectionChangedEventArgs e )
         {
             int selectedValue = Convert.ToInt32(((ComboBox)sender).SelectedValue);
 
             if ( TimeChanged != null )
             {
-                TimeSpan ts = new TimeSpan( 0, selectedValue, 0 );
+                TimeSpan ts = new TimeSpan( selectedValue, 0, 0 );
                 TimeChanged( ts );
             }            
         }

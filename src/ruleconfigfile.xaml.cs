@@ -53,9 +53,9 @@ namespace NGSMSView
         }
         private void UpdateScreenState()
         {
-            // The file box and Browse button are enabled only while the check box is clear, so
-            // setting IsLoadParameterFile to true locks them.
-            txtParamFile.IsEnabled = !(bool)chkLoadParam.IsChecked;
+            // The file box and Browse button are enabled only while the check box is checked, as
+            // a file is needed only then.
+            txtParamFile.IsEnabled = (bool)chkLoadParam.IsChecked;
             btnBrowse.IsEnabled = txtParamFile.IsEnabled;
         }
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
@@ -73,7 +73,7 @@ namespace NGSMSView
                 // refused and a message is shown instead.
                 if (sms_rule.Plugin == null || am.PluginScannerCompatibility(sms_rule.Plugin, config) == GlobalEnumerations.ConfigurationCompatibilities.INCOMPATIBLE)
                 {
-                    string[] cc = new string[] { sms_rule.Plugin.PluginName, config.Plugin.IsAvailable ? 
+                    string[] cc = new string[] { sms_rule.PluginName, config.Plugin.IsAvailable ? 
                         config.Plugin.PluginName : "Plug-in not available" };
                     MessageDialog ic = new MessageDialog();
                     ic.SetMessageDialogType(GlobalEnumerations.MessageDialogType.PARAMETERS_INVALID_FOR_SCANNER, cc);
