@@ -30,7 +30,6 @@ namespace NGSMSView
             : this()
         {
             sms_package_obj = sms_package;
-            GlobalData obj = sms_package.GlobalData;
             sms_all_rule = sms_package.AllDeviceRule;
             this.eventTriggeringLoad.DataContext = sms_package.AllDeviceRule;
             Setup();

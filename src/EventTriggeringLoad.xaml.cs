@@ -25,7 +25,7 @@ namespace NGSMSView
         public EventTriggeringLoad()
         {
             this.InitializeComponent();
-            this.datePicker1.SelectedDate = new DateTime?(DateTime.Now);
+            this.datePicker1.SelectedDate = DateTime.Now;
         }
 
         public EventTriggeringLoad(SMSRule sms_rule, bool ForAllDeices)
@@ -62,7 +62,7 @@ namespace NGSMSView
                 "Use this field to setup a reoccurring event to load an SMS package. For example to reload the same SMS package every 2 weeks, set this field to \"Every 2 weeks\". In this example the SMS package will be loaded on the same day of the week and time as specified in the \"Date and time\" trigger event boxes. The SMS package will continue to be reloaded every two weeks."
             };
             MessageDialog messageDialog = new MessageDialog() { Owner = (ApplicationManager.GetManager().MainWindowObject as Window) };
-            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.MSG_NO_ACTION_OK_AND_CHK_BTN, (object)optionalContent);
+            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.MSG_NO_ACTION_OK_AND_CHK_BTN, optionalContent);
             messageDialog.ShowDialog();
         }
 
@@ -79,26 +79,20 @@ namespace NGSMSView
                 return;
             // Each checked box counts 1. For example, power up alone checked gives 0 + 1 + 0 = 1,
             // so the method returns without a message.
-            int num1 = this.chkDateAndTime.IsChecked.GetValueOrDefault() & this.chkDateAndTime.IsChecked.HasValue ? 1 : 0;
-            bool? isChecked1 = this.chkPowerUp.IsChecked;
-            int valueOrDefault1 = isChecked1.GetValueOrDefault() ? 1 : 0;
-            int num2 = num1 + valueOrDefault1;
-            bool? isChecked2 = this.chkStartSMS.IsChecked;
-            int valueOrDefault2 = isChecked2.GetValueOrDefault() ? 1 : 0;
-            int num3 = num2 + valueOrDefault2;
+            int checkedCount = (this.chkDateAndTime.IsChecked == true ? 1 : 0) + (this.chkPowerUp.IsChecked == true ? 1 : 0) + (this.chkStartSMS.IsChecked == true ? 1 : 0);
             string tag = this.chkStartSMS.Tag.ToString();
             // The message is shown only when all three Tag values match and none of the boxes is
             // checked.
-            if (this.chkStartSMS.Tag.ToString() != tag || this.chkPowerUp.Tag.ToString() != tag || (this.chkDateAndTime.Tag.ToString() != tag || num3 >= 1))
+            if (this.chkStartSMS.Tag.ToString() != tag || this.chkPowerUp.Tag.ToString() != tag || (this.chkDateAndTime.Tag.ToString() != tag || checkedCount >= 1))
                 return;
             MessageDialog messageDialog = new MessageDialog()
             {
                 Owner = (ApplicationManager.GetManager().MainWindowObject as Window)
             };
-            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.MSG_MUST_ENABLE_ONE_TRIGGER_EVENT, (object)null);
+            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.MSG_MUST_ENABLE_ONE_TRIGGER_EVENT, null);
             messageDialog.ShowDialog();
             if (sender is CheckBox)
-                (sender as CheckBox).IsChecked = new bool?(true);
+                (sender as CheckBox).IsChecked = true;
         }
 
         /// <summary>
@@ -122,7 +116,7 @@ namespace NGSMSView
                 "Select this trigger option to load the SMS Package immediately upon its download and detection by the scanner management service."
             };
             MessageDialog messageDialog = new MessageDialog() { Owner = (ApplicationManager.GetManager().MainWindowObject as Window) };
-            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.MSG_NO_ACTION_OK_AND_CHK_BTN, (object)optionalContent);
+            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.MSG_NO_ACTION_OK_AND_CHK_BTN, optionalContent);
             messageDialog.ShowDialog();
         }
     }

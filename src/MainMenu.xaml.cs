@@ -152,7 +152,7 @@ namespace NGSMSView
             NGGlobalActionsRoutedEventArgs actionRoutedEventArgs = new NGGlobalActionsRoutedEventArgs();
             actionRoutedEventArgs.ConfigMenuAction = GlobalAction;
             actionRoutedEventArgs.RoutedEvent = NGGlobalActionsRoutedEvents.NGActionRoutedEvent;
-            this.RaiseEvent((RoutedEventArgs)actionRoutedEventArgs);
+            this.RaiseEvent(actionRoutedEventArgs);
         }
 
         private void mniHowToVideos_Click(object sender, RoutedEventArgs e)

@@ -135,7 +135,7 @@ namespace NGSMSView
             {
                 // 127 is allowed as well, so the range is 32 to 127 inclusive. Every control
                 // character and every non-ASCII character is rejected.
-                if ((int)c < 32 || (int)c > 127)
+                if (c < 32 || c > 127)
                     return false;
 
             }

@@ -200,14 +200,9 @@ namespace NGSMSView
 
         public void RefreshUSBList(SMSPackage sms_package)
         {
-            // The timings taken here and after the build are measured but never read.
-            System.DateTime timeStart = System.DateTime.Now;
-
             // PluginCount is read before the null check below, so a null dictionary throws here.
             OnlinePlugins = ApplicationManager.GetManager().GetOnlineScannerList();
             PluginCount = OnlinePlugins.Count;
-            System.DateTime timeEnd = System.DateTime.Now;
-            TimeSpan duration = timeEnd - timeStart;
             if (PluginCount == 0)
             {
                 if (NoPluginsError != null)
@@ -229,8 +224,6 @@ namespace NGSMSView
                         }));
                     }
                 }
-                System.DateTime timeEnd2 = System.DateTime.Now;
-                TimeSpan duration2 = timeEnd2 - timeStart;
             }
         }
 

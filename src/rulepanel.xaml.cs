@@ -324,7 +324,7 @@ namespace NGSMSView
                 return;
             }
             PointerArrow = k;
-            if (CategoryClick != null && CategoryClick != null)
+            if (CategoryClick != null)
                 CategoryClick(new object(), new RuleCategoryArgs(k, this));
             sms_master_view.ucSMSMasterView.gdParameterEditHolder.Children.Clear();
             if (pnlSubContent.Visibility == System.Windows.Visibility.Visible && sms_master_view.Sms_Package.Rules.Count > 1)
