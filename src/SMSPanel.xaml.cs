@@ -30,7 +30,7 @@ namespace NGSMSView
         /// <summary>
         /// Called as a plain delegate with the action first and the affected plugin second.
         /// </summary>
-        public delegate void SelectedPluginsChangedDelegate(PluginActions Action, ScannerPlugInVersion RemovedRule);
+        public delegate void SelectedPluginsChangedDelegate(PluginActions Action, ScannerPlugInVersion ChangedPlugin);
 
         // Events
 #pragma warning disable 169 // IGNORE COPILER WARNING

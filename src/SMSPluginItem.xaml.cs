@@ -128,10 +128,10 @@ namespace NGSMSView
                     // reference.
                     if (!ReferenceEquals(rule.Plugin, null) && rule.Plugin.PluginName.Equals(scanner_plugin.LatestPlugIn.PluginName))
                     {
-                        NGDialogs.MessageDialog NewTest = new NGDialogs.MessageDialog();
-                        NewTest.SetMessageDialogType(NGSolutionGlobals.GlobalEnumerations.MessageDialogType.SMS_SelectPlugin, null);
-                        NewTest.Owner = NGApplicationManager.ApplicationManager.GetManager().MainWindowObject as Window;
-                        NewTest.ShowDialog();
+                        NGDialogs.MessageDialog messageDialog = new NGDialogs.MessageDialog();
+                        messageDialog.SetMessageDialogType(NGSolutionGlobals.GlobalEnumerations.MessageDialogType.SMS_SelectPlugin, null);
+                        messageDialog.Owner = NGApplicationManager.ApplicationManager.GetManager().MainWindowObject as Window;
+                        messageDialog.ShowDialog();
                     }
                 }
             }

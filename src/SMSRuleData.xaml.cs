@@ -152,10 +152,10 @@ namespace NGSMSView
         {
             string[] titleMessage = { "SMS Package Name", "The SMS Package name is the file name assigned to the SMS package, which is visible in the Windows operating system." };
 
-            MessageDialog content = new MessageDialog();
-            content.SetMessageDialogType(GlobalEnumerations.MessageDialogType.SmallMessageDialog, titleMessage);
-            content.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
-            content.ShowDialog();
+            MessageDialog messageDialog = new MessageDialog();
+            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.SmallMessageDialog, titleMessage);
+            messageDialog.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+            messageDialog.ShowDialog();
         }
         /// <summary>
         /// Event handler that keeps a scanner version numeric by rejecting any input that is not made of digits.

@@ -117,17 +117,17 @@ namespace NGSMSView
             // only the first two and last two are kept.
             if (lvSummaryList.Items.Count > 2)
             {
-                var dt_item = lvSummaryList.Items[0];
-                var sd_item = lvSummaryList.Items[1];
-                var sd_end_item = lvSummaryList.Items[lvSummaryList.Items.Count - 2];
-                var dt_end_item = lvSummaryList.Items[lvSummaryList.Items.Count - 1];
+                var name_notes_item = lvSummaryList.Items[0];
+                var device_groups_item = lvSummaryList.Items[1];
+                var logging_item = lvSummaryList.Items[lvSummaryList.Items.Count - 2];
+                var trigger_item = lvSummaryList.Items[lvSummaryList.Items.Count - 1];
 
                 lvSummaryList.Items.Clear();
 
-                lvSummaryList.Items.Add(dt_item);
-                lvSummaryList.Items.Add(sd_item);
-                lvSummaryList.Items.Add(sd_end_item);
-                lvSummaryList.Items.Add(dt_end_item);
+                lvSummaryList.Items.Add(name_notes_item);
+                lvSummaryList.Items.Add(device_groups_item);
+                lvSummaryList.Items.Add(logging_item);
+                lvSummaryList.Items.Add(trigger_item);
             }
 
             

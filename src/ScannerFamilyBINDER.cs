@@ -34,10 +34,10 @@ namespace NGSMSView
             scannerFamilyTypes = applicationManager.GetOfflineSMSScannerList();
 
             // Order follows the dictionary's value enumeration; keys are dropped.
-            foreach (ScannerFamily stack in scannerFamilyTypes.Values)
+            foreach (ScannerFamily family in scannerFamilyTypes.Values)
             {
 
-                this.Add(stack);
+                this.Add(family);
             }
         }
     }

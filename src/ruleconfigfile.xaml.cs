@@ -73,12 +73,12 @@ namespace NGSMSView
                 // refused and a message is shown instead.
                 if (sms_rule.Plugin == null || am.PluginScannerCompatibility(sms_rule.Plugin, config) == GlobalEnumerations.ConfigurationCompatibilities.INCOMPATIBLE)
                 {
-                    string[] cc = new string[] { sms_rule.PluginName, config.Plugin.IsAvailable ? 
+                    string[] pluginNames = new string[] { sms_rule.PluginName, config.Plugin.IsAvailable ? 
                         config.Plugin.PluginName : "Plug-in not available" };
-                    MessageDialog ic = new MessageDialog();
-                    ic.SetMessageDialogType(GlobalEnumerations.MessageDialogType.PARAMETERS_INVALID_FOR_SCANNER, cc);
-                    ic.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
-                    ic.ShowDialog();
+                    MessageDialog messageDialog = new MessageDialog();
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.PARAMETERS_INVALID_FOR_SCANNER, pluginNames);
+                    messageDialog.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+                    messageDialog.ShowDialog();
                     return;
                 }
                 // The box and the group are updated only after the file passes both the type check
@@ -88,21 +88,21 @@ namespace NGSMSView
             }
             else
             {
-                MessageDialog ic = new MessageDialog();
-                ic.SetMessageDialogType(GlobalEnumerations.MessageDialogType.INVALID_CONFIG_FILE_WARNING, System.IO.Path.GetFileName(file[0]));
-                ic.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
-                ic.ShowDialog();
+                MessageDialog messageDialog = new MessageDialog();
+                messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.INVALID_CONFIG_FILE_WARNING, System.IO.Path.GetFileName(file[0]));
+                messageDialog.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+                messageDialog.ShowDialog();
             }
         }
         private void btnWhatisThis_Click(object sender, RoutedEventArgs e)
         {
-            string[] aa = new string[2];
-            aa[0] = "Load parameters to scanner";
-            aa[1] = "A check in this box enables the Scanner Management Service to load parameters to your scanner from a 123Scan² configuration file.";
-            MessageDialog ic = new MessageDialog();
-            ic.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WHAT_IS_THIS, aa);
-            ic.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
-            ic.ShowDialog();
+            string[] messageParam = new string[2];
+            messageParam[0] = "Load parameters to scanner";
+            messageParam[1] = "A check in this box enables the Scanner Management Service to load parameters to your scanner from a 123Scan² configuration file.";
+            MessageDialog messageDialog = new MessageDialog();
+            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WHAT_IS_THIS, messageParam);
+            messageDialog.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+            messageDialog.ShowDialog();
         }
         private void chkLoadParam_Click(object sender, RoutedEventArgs e)
         {

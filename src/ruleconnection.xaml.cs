@@ -38,15 +38,15 @@ namespace NGSMSView
         }
         private void btnWhatIsThis_Click(object sender, RoutedEventArgs e)
         {
-            string[] aa = new string[2];
-            aa[0] = "Management communication protocol";
-            aa[1] = "This communication protocol is used to manage your scanner. The fastest supported management communication protocol (programming mode) is shown at the top of the list. " +
+            string[] messageParam = new string[2];
+            messageParam[0] = "Management communication protocol";
+            messageParam[1] = "This communication protocol is used to manage your scanner. The fastest supported management communication protocol (programming mode) is shown at the top of the list. " +
                 "Note, this management protocol can be different than the communication protocol used by the device while scanning and transmitting data to the host application." + System.Environment.NewLine +
                                                         System.Environment.NewLine + "For example, the management communication protocol for a DS9808 could be SNAPI while the scanning communication protocol could be OPOS.";
-            MessageDialog ic = new MessageDialog();
-            ic.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WHAT_IS_THIS, aa);
-            ic.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
-            ic.ShowDialog();
+            MessageDialog messageDialog = new MessageDialog();
+            messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WHAT_IS_THIS, messageParam);
+            messageDialog.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+            messageDialog.ShowDialog();
         }
     }
 }

@@ -300,10 +300,10 @@ namespace NGSMSView
             {
                 if ((bool)parameters_ui.chkLoadParam.IsChecked && !File.Exists(rule_data.ConfigFileSource))
                 {
-                    MessageDialog ic = new MessageDialog();
-                    ic.SetMessageDialogType(GlobalEnumerations.MessageDialogType.INVALID_CONFIG_FILE, null);
-                    ic.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
-                    ic.ShowDialog();
+                    MessageDialog messageDialog = new MessageDialog();
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.INVALID_CONFIG_FILE, null);
+                    messageDialog.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+                    messageDialog.ShowDialog();
                     return false;
                 }
             }
