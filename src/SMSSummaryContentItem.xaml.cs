@@ -13,8 +13,8 @@ namespace NGSMSView
     public partial class SMSSummaryContentItem : UserControl
     {
         /// <summary>
-        /// Raised with a fixed row code: 0 for name and notes, 2 for logging, 3 for activation
-        /// trigger.
+        /// Raised with the SMSPanel position of the row's page: name and notes, logging or
+        /// activation trigger.
         /// </summary>
         public event SMSSummaryListViewActions SMSSummaryListViewAction;
         public delegate void SMSSummaryListViewActions ( int ItemNumber );
@@ -158,7 +158,7 @@ namespace NGSMSView
         private void btnChangeFileNameNotes_Click ( object sender, RoutedEventArgs e )
         {
             if ( SMSSummaryListViewAction != null )
-                SMSSummaryListViewAction( 0 );
+                SMSSummaryListViewAction( (int)SMSPanel.Positions.NAMES_NOTES );
         }
 
         private void lviLogging_PreviewMouseDown ( object sender, MouseButtonEventArgs e )
@@ -169,7 +169,7 @@ namespace NGSMSView
         private void btnLogging_Click ( object sender, RoutedEventArgs e )
         {
             if ( SMSSummaryListViewAction != null )
-                SMSSummaryListViewAction( 2 );
+                SMSSummaryListViewAction( (int)SMSPanel.Positions.LOGS );
         }
 
         private void lviActivationTrigger_PreviewMouseDown ( object sender, MouseButtonEventArgs e )
@@ -180,7 +180,7 @@ namespace NGSMSView
         private void btnActivationTrigger_Click ( object sender, RoutedEventArgs e )
         {
             if ( SMSSummaryListViewAction != null )
-                SMSSummaryListViewAction( 3 );
+                SMSSummaryListViewAction( (int)SMSPanel.Positions.ACTIVATION_TRIGGER );
         }
     }
 }
